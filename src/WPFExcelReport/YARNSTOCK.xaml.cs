@@ -54,6 +54,7 @@ namespace WPFExcelReport
         bool flagRegenerateLastMonthData;
         private DataTable tableUI;
         private string LASTINVDATE;
+        private DatePicker dateChooser;
         #endregion
 
         #region Excel参数
