@@ -12,7 +12,12 @@ if [ -n "$missing" ]; then
 fi
 
 # PostgreSQL and the INTEX sample database
-pg_ctlcluster "$(ls /usr/lib/postgresql | tail -n 1)" main start 2>/dev/null || true
+cluster="$(ls /usr/lib/postgresql | tail -n 1) main"
+if ! pg_isready -q; then
+    # lock and pid files left by a machine image taken while it ran
+    rm -f /var/run/postgresql/.s.PGSQL.*.lock /var/lib/postgresql/*/main/postmaster.pid
+    pg_ctlcluster $cluster start
+fi
 su postgres -c "psql -q -v ON_ERROR_STOP=1" <<'SQL'
 DROP DATABASE IF EXISTS intex;
 DROP ROLE IF EXISTS intex;
