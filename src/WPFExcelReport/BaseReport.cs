@@ -51,6 +51,9 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                //Excel未显示时关闭, 不留后台的Excel进程
+                if (!exAgent._app.Visible)
+                    exAgent.Close();
             }
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for Microsoft Excel and its interop assembly Microsoft.Office.Interop.Excel, with only the members
 // that ExcelX.ExcelLib.ExcelAgent calls. A plain in-memory workbook: Open reads no file, a sheet is made when
 // its name is first asked for, Save/SaveAs write each sheet's cells as tab-separated lines (sheet name first),
-// PrintOut and PrintPreview only record that they were asked for: there is no printer or screen for Excel here.
+// PrintOut, PrintPreview and Close only record that they were asked for: there is no printer or screen for Excel here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +36,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         public Sheets Worksheets = new Sheets();
         public string FullName;
+        public bool Closed;
 
         public object ActiveSheet
         {
@@ -56,6 +57,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Close(object SaveChanges)
         {
+            Closed = true;
         }
     }
 

@@ -94,6 +94,18 @@ namespace WPFExcelReport.Tests
             Assert.Equal(PrintType == "DirectPrint", m_rpt.exAgent._sheet.Printed);
             Assert.Equal(PrintType == "OpenExcel", m_rpt.exAgent._sheet.Previewed);
             Assert.Equal(PrintType != "DirectPrint", m_rpt.exAgent._app.Visible);
+            Assert.Equal(PrintType == "DirectPrint", m_rpt.exAgent._workbook.Closed);
+        }
+
+        [Fact]
+        public void ReportThatCannotBeSavedClosesHiddenExcel()
+        {
+            YARNSTOCKData m_DataX = new YARNSTOCKData(Paramater(Server));
+            m_DataX.exAgent.Open(@"C:\intex.w\Report\ZENVAREL\ZENVARELInventory.xls");
+            m_DataX.exAgent._workbook.FullName = Directory.GetCurrentDirectory(); // a folder: Save fails
+            BaseReport m_rpt = new BaseReport { exAgent = m_DataX.exAgent };
+            m_rpt.WriteExcelReport("EXCEL");
+            Assert.True(m_rpt.exAgent._workbook.Closed);
         }
     }
 }
