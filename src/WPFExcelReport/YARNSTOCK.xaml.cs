@@ -226,7 +226,7 @@ namespace WPFExcelReport
             {
                 dicParamater["LOT"] = LOT;
                 m_DataX = new YARNSTOCKData(dicParamater);
-                ((Excel._Application)m_DataX.exAgent._app).Visible = false;
+                m_DataX.exAgent._app.Visible = false;
 
                 m_DataX.OracleDB = OracleDB;
                 m_DataX.proxy = proxy;

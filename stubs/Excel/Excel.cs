@@ -9,12 +9,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public interface _Application
-    {
-        bool Visible { get; set; }
-    }
-
-    public class Application : _Application
+    public class Application
     {
         public bool Visible { get; set; }
         public Workbooks Workbooks = new Workbooks();
