@@ -396,7 +396,7 @@ namespace WPFExcelReport
                 //merge
                 set.Merge(setRawData);
 
-                EventDispatcher.Instance.RaiseStatus("查询完成", StatusEventType.PROGRESS_END);
+                EventDispatcher.Instance.RaiseStatus(state, StatusEventType.PROGRESS_END);
             }
             catch (System.Exception ex)
             {
