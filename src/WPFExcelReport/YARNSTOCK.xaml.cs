@@ -501,8 +501,6 @@ namespace WPFExcelReport
             try
             {
                 NullRows = 0;
-                FirstRow = 1;
-                LastRow = 1;
                 FirstRow = 3;
                 LastRow = 49;
                 NullSumColumn = 5;
