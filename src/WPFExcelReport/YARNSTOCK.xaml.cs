@@ -334,37 +334,37 @@ namespace WPFExcelReport
                     {
                         #region
                         COLUMNNAME = "DES";
-                        byte[] pp = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
-                        string ppp = System.Text.Encoding.GetEncoding("gb2312").GetString(pp);
-                        dw[COLUMNNAME] = ppp;
+                        byte[] bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
+                        string text = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+                        dw[COLUMNNAME] = text;
                         #endregion
 
                         #region
                         COLUMNNAME = "BEZ";
-                        pp = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
-                        ppp = System.Text.Encoding.GetEncoding("gb2312").GetString(pp);
-                        dw[COLUMNNAME] = ppp;
+                        bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
+                        text = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+                        dw[COLUMNNAME] = text;
                         #endregion
 
                         #region
                         COLUMNNAME = "COLOR";
-                        pp = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
-                        ppp = System.Text.Encoding.GetEncoding("gb2312").GetString(pp);
-                        dw[COLUMNNAME] = ppp;
+                        bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
+                        text = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+                        dw[COLUMNNAME] = text;
                         #endregion
 
                         #region
                         COLUMNNAME = "SUPPLIER";
-                        pp = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
-                        ppp = System.Text.Encoding.GetEncoding("gb2312").GetString(pp);
-                        dw[COLUMNNAME] = ppp;
+                        bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
+                        text = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+                        dw[COLUMNNAME] = text;
                         #endregion
 
                         #region
                         COLUMNNAME = "REMARK";
-                        pp = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
-                        ppp = System.Text.Encoding.GetEncoding("gb2312").GetString(pp);
-                        dw[COLUMNNAME] = ppp;
+                        bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dw[COLUMNNAME].ToString().Trim());
+                        text = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+                        dw[COLUMNNAME] = text;
                         #endregion
                     }
 
