@@ -294,7 +294,7 @@ namespace WPFExcelReport
         {
         }
         //读取订单原始数据
-        public DataSet GetRawData(DataRow dwABPOS)
+        public DataSet GetRawData(DataRow dwUI)
         {
             DataSet setRawData = new DataSet();
             DataSet setData = new DataSet();
@@ -302,12 +302,12 @@ namespace WPFExcelReport
             DataSet setFormTrans = new DataSet();
             DataTable tb = null;
 
-            string LOT = dwABPOS["LOT"].ToString();
-            string BATCH = dwABPOS["BATCH"].ToString();
-            string ART = dwABPOS["ART"].ToString();
-            string VAR = dwABPOS["VAR"].ToString();
-            string FARBE = dwABPOS["FARBE"].ToString();
-            string BEZ = dwABPOS["BEZ"].ToString();
+            string LOT = dwUI["LOT"].ToString();
+            string BATCH = dwUI["BATCH"].ToString();
+            string ART = dwUI["ART"].ToString();
+            string VAR = dwUI["VAR"].ToString();
+            string FARBE = dwUI["FARBE"].ToString();
+            string BEZ = dwUI["BEZ"].ToString();
 
             try
             {
