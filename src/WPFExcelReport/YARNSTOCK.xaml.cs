@@ -22,7 +22,6 @@ using ReflectionStudio.Core.Database;
 using WPFExcelReport;
 using www.serviciipeweb.ro.iafblog.ExportDLL;
 using Microsoft.Win32.SafeHandles;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace WPFExcelReport
 {
